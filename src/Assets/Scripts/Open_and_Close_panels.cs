@@ -1,0 +1,7 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class Open_and_Close_panels : StateMachineBehaviour
+{
+    
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class RoundStuff : MonoBehaviour
+{
+    public Money money;
+    public InvManager[] items;
+
+
+}
