@@ -21,6 +21,7 @@ public class GameDataLoader : MonoBehaviour
     void Awake ()
     {
         GameData data = SaveLoadData.LoadData();
+        if (data == null) return;
         welcome.if_closed = data.if_close;
         Debug.Log(welcome.if_closed);
         challs.endgame = data.endgame;
