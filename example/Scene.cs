@@ -69,7 +69,6 @@ public class Scene
 
     public Scene()
     {
-        Time.deltaTime = FrameStep;
         UnityEngine.Random.InitState(7);
         Application.quitRequested = false;
         Application.openedURL = null;
@@ -141,6 +140,7 @@ public class Scene
         logic.display_amount = Label("buy amount");
         AddButton("amount", null, null, logic.SwitchButton);
 
+        string[] buys = { "tick_value_multiplier", "bonus_count", "Money_discount", "tick_value_multiplier" };
         for (int i = 0; i < gens.Length; i++)
         {
             InvManager gen = gens[i];
@@ -155,7 +155,6 @@ public class Scene
             gen.Unknown = new Sprite("unknown"); gen.Known = new Sprite(gen.item_name);
             gen.bg_sprites = backgrounds;
             gen.Bg_img = Make<Image>(); gen.Inv_img = Make<Image>();
-            string[] buys = { "tick_value_multiplier", "bonus_count", "Money_discount", "tick_value_multiplier" };
             gen.up = generatorUpgradeValues.Select((v, u) => Upgrade(v, gen, $"up {i + 1} {u + 1}", buys[u])).ToArray();
         }
         Show("look", null, () => $"background {gens[0].Bg_img.sprite?.name}, production {gens[0].production.image.sprite?.name}");
@@ -189,6 +188,7 @@ public class Scene
         AddButton("menu money", null, null, menu.Money);
         AddButton("menu cj", null, null, menu.CJ);
 
+        string[] takes = { "Take_reward", "Take_reward_clicks", "Take_reward_candies", "Take_reward_all" };
         for (int i = 0; i < challenges.Length; i++)
         {
             Challanges chall = challenges[i];
@@ -201,7 +201,6 @@ public class Scene
             chall.goal_progress = Make<Scrollbar>();
             chall.Chall_icon = Make<Image>();
             chall.reward_button = NewButton();
-            string[] takes = { "Take_reward", "Take_reward_clicks", "Take_reward_candies", "Take_reward_all" };
             AddButton($"reward {chall.chall_type}", chall.reward_button, challengesPanel, Method(chall, takes[chall.chall_type - 1]));
         }
         challs.items = challenges;
