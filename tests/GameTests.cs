@@ -183,24 +183,28 @@ public class GameTests : IDisposable
         Assert.Equal("You have maxed this upgrade", power.Cost_display.text);
         Assert.StartsWith("power: the button is not interactable", scene.Command("power"));
 
-        scene.ps.CJ = 50;
+        scene.ps.CJ = 0;
         scene.money.money = 1e6;
         scene.Frame();
         Assert.StartsWith("up 1 1: the button is not interactable", scene.Command("up 1 1"));
         scene.Command("menu money");
         Assert.Equal("$1M", scene.menu.display_current_money.text);
         scene.Command("menu cj");
-        Assert.Equal("50 CJ", scene.menu.display_current_money.text);
+        Assert.Equal("0 CJ", scene.menu.display_current_money.text);
         scene.Command("menu candies");
         Assert.Equal("809.22K candies", scene.menu.display_current_money.text);
-        scene.ps.CJ = 1000;
+        scene.ps.CJ = 8;
         scene.Frame();
         foreach (string up in new[] { "up 1 1", "up 1 2", "up 1 3", "up 1 4" }) scene.Command(up);
         InvManager lollipop = scene.gens[0];
         Assert.Equal(25, lollipop.bonus_count);
         Assert.Equal(0.1 * 56 * 3.8, lollipop.tick_value, 9);
         Assert.Equal(15 * 0.0001, lollipop.base_cost, 9);
-        Assert.Equal(992, scene.ps.CJ);
+        Assert.Equal(0, scene.ps.CJ);
+        scene.money.money = 1e6;
+        scene.Frame();
+        scene.Command("up 1 3");
+        Assert.Equal(15 * 0.0001 * 0.0001, lollipop.base_cost, 12);
     }
 
     [Fact]
@@ -217,10 +221,18 @@ public class GameTests : IDisposable
         foreach (string reward in new[] { "reward 1", "reward 2", "reward 3", "reward 4" }) scene.Command(reward);
         Assert.Equal(0.4, scene.gens[0].base_tick_value, 9);
         Assert.Equal(2, scene.gens[1].base_tick_value, 9);
-        Assert.Equal(3, scene.money.power_click_multiplier);
+        Assert.Equal(2, scene.money.power_click_multiplier);
         Assert.Equal(2, scene.money.level);
         Assert.Equal("Completed 4 / 13", scene.challs.global_progress.text);
         Assert.StartsWith("reward 1: the button is not interactable", scene.Command("reward 1"));
+        scene.money.global_clicks = 2000;
+        scene.Frame();
+        scene.Command("reward 2");
+        Assert.Equal(4, scene.money.power_click_multiplier_challenges);
+        scene.Command("reward 2");
+        Assert.Equal(7, scene.money.power_click_multiplier_challenges);
+        scene = Restart(scene);
+        Assert.Equal(7, scene.money.power_click_multiplier);
 
         foreach (Challanges chall in scene.challenges) chall.current_goal = chall.goal.Length;
         scene.Frame();

@@ -51,9 +51,10 @@ public class Challanges : MonoBehaviour
                 case 2:
                     if (calculate_multiplier)
                     {
+                        money.power_click_multiplier_challenges = 1;
                         for (int i = 0; i < current_goal; i++)
                         {
-                            money.power_click_multiplier_challenges += (reward[current_goal]);
+                            money.power_click_multiplier_challenges += (reward[i]);
                             calculate_multiplier = false;
                         }
                     }
@@ -110,6 +111,15 @@ public class Challanges : MonoBehaviour
         }
         else
         {
+            if (chall_type == 2 && calculate_multiplier)
+            {
+                money.power_click_multiplier_challenges = 1;
+                for (int i = 0; i < current_goal; i++)
+                {
+                    money.power_click_multiplier_challenges += (reward[i]);
+                }
+                calculate_multiplier = false;
+            }
             reward_button.interactable = false;
             display_info.text = "All done!";
             display_progress.text = "MAX";

@@ -51,7 +51,7 @@ public class InvManager : MonoBehaviour
         //UPGRADE 1
         if (up[2].count > 0)
         {
-            base_cost = base_cost2 * ((up[2].count * 0.0001));
+            base_cost = base_cost2 * Math.Pow(0.0001, up[2].count);
         }
         else
         {

@@ -77,7 +77,7 @@ public class Upgrades : MonoBehaviour
                 Cost_display.text = "Cost: " + CurrencyExchange.Instance.GetCurrencyIntoString(cost,5) + " CJ";
 
                 //Makes you able to buy or not depending on there is enough candy juice
-                if (cost / ps.CJ <= 0.01 && count < max_count)
+                if (ps.CJ >= cost && count < max_count)
                 {
                     buy_button.interactable = true;
                 }
