@@ -23,7 +23,7 @@ public class Money : MonoBehaviour
     private long level_multiplier;
     public Text display_bonuses;
     private double base_candies_click = 1;
-    private double candies_click2 = 1;
+    private double candies_per_click = 1;
     private double level_bonus = 0.77;
     public double combo = 1;
     public Button Click_button;
@@ -86,14 +86,14 @@ public class Money : MonoBehaviour
 
 
         //Final number of candies per click
-        candies_click2 = ((base_candies_click + level_bonus * level) * level_multiplier * (combo * (combo_multiplier + 1)) * (power_click_multiplier + 1));
+        candies_per_click = ((base_candies_click + level_bonus * level) * level_multiplier * (combo * (combo_multiplier + 1)) * (power_click_multiplier + 1));
         
         
         
         display_bonuses.text = "Current power click: +" + level_bonus * level + "\nCurrent multiplier: x" + level_multiplier;
         money = Math.Round(money * 100) / 100;
         candies_display.text = CurrencyExchange.Instance.GetCurrencyIntoString(candies_2, 1);
-        candies_per_click_display.text = CurrencyExchange.Instance.GetCurrencyIntoString(candies_click2, 3);
+        candies_per_click_display.text = CurrencyExchange.Instance.GetCurrencyIntoString(candies_per_click, 3);
         money_display.text = CurrencyExchange.Instance.GetCurrencyIntoString(money, 4);
         experinece_next = (long)(10 * Mathf.Pow(1.11f, level));
 
@@ -137,17 +137,17 @@ public class Money : MonoBehaviour
             critical.GetComponent<Animator>().Play("Hit", -1, 0f);
             mouse.z = 10.0f; // Set this to be the distance you want the object to be placed in front of the camera.
             critical.transform.position = Camera.main.ScreenToWorldPoint(mouse); 
-            candies_2 += (candies_click2 * 50);
-            lifetime_candies += (candies_click2 * 50);
+            candies_2 += (candies_per_click * 50);
+            lifetime_candies += (candies_per_click * 50);
         }
 
         ++cps_detect;
         ++clicks;
         ++global_clicks;
 
-        lifetime_candies += candies_click2;
-        session_candies += candies_click2;
-        candies_2 += candies_click2;
+        lifetime_candies += candies_per_click;
+        session_candies += candies_per_click;
+        candies_2 += candies_per_click;
 
         
 
